@@ -228,8 +228,7 @@ public class GameScript : MonoBehaviour {
 	}
 
 	public void gameNextButton(){
-		// With 36 saved flags, Next works only up to level 34.
-		if(level + 1 < levelList.Length){
+		if(level < levelList.Length){
 			if (level < levelList.Length && !levelList [level]) {
 				levelList [level] = true;
 				PlayerPrefsX.SetBoolArray("levelControl",levelList);

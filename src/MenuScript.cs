@@ -32,6 +32,8 @@ public class MenuScript : MonoBehaviour
     void Start()
     {
         _menuState = menuState.mainMenu;
+        // The level that scene 1 opens, zero-based.
+        LoadingLevel = PlayerPrefs.GetInt("level", 1) - 1;
        
         killsoldierSniper();
         startTime = Time.time;
@@ -271,6 +273,7 @@ public class MenuScript : MonoBehaviour
 
     public void playButton()
     {
+        changePanel(1);
     }
 
     public void moreGame()

@@ -103,7 +103,7 @@ public class StoreScript : MonoBehaviour {
 
 
 
-        if (sniperPay[showSniper] < currentPoints)
+        if (sniperPay[showSniper] <= currentPoints)
         {
             // A purchase also selects the rifle and deducts its price. For example, 12000 points
             // minus 7500 leaves 4500.
