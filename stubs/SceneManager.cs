@@ -8,7 +8,7 @@ namespace UnityEngine.SceneManagement
 {
     public static class SceneManager
     {
-        public const float frameTime = 0.02f;
+        const float frameTime = 0.02f;
         public static Action[] scenes;
         public static bool quit;
         internal static int levelToLoad = -1;
