@@ -21,7 +21,7 @@ while (!SceneManager.quit && (line = Console.ReadLine()) != null)
     {
         done = Run(words);
     }
-    catch (FormatException)
+    catch (Exception e) when (e is FormatException or InvalidCastException or OverflowException)
     {
         done = false;
     }
