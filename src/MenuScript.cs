@@ -57,8 +57,8 @@ public class MenuScript : MonoBehaviour
         // Seconds since the last changePanel times speed. For example, 2 s at 0.3 gives 0.6.
         float distCovered = (Time.time - startTime) * speed;
 
-        // On the first frame journeyLength is still 0, so this is 0/0 = NaN. The main-menu branch
-        // filters that out below.
+        // Each branch that moves the soldier takes this again from the journey it measures to its
+        // own spot; 0/0 = NaN there is filtered out in the main-menu branch.
         float fracJourney = distCovered / journeyLength;
 
         totalPoints.text = PlayerPrefs.GetInt("points", 0) + " points";
@@ -114,7 +114,8 @@ public class MenuScript : MonoBehaviour
 
 
 
-            journeyLength = Vector3.Distance(soldier.position, storeTransform.position);
+            journeyLength = Vector3.Distance(soldier.position, mainTransform.position);
+            fracJourney = distCovered / journeyLength;
 
             // Lerp starts from the current position, so each frame covers a growing fraction of
             // what is left. The soldier eases in and stops once the fraction reaches 1.
@@ -168,7 +169,8 @@ public class MenuScript : MonoBehaviour
 
             soldier.localEulerAngles = new Vector3(levelTransform.rotation.eulerAngles.x, levelTransform.rotation.eulerAngles.y, levelTransform.rotation.eulerAngles.z);
             soldierSniper[PlayerPrefs.GetInt("currentSniper", 0)].SetActive(true);
-            journeyLength = Vector3.Distance(soldier.position, storeTransform.position);
+            journeyLength = Vector3.Distance(soldier.position, levelTransform.position);
+            fracJourney = distCovered / journeyLength;
             soldier.position = Vector3.Lerp(soldier.position, levelTransform.position, fracJourney);
 
         }
@@ -181,6 +183,7 @@ public class MenuScript : MonoBehaviour
             soldierSniper[this.GetComponent<StoreScript>().showSniper].SetActive(true);
 
             journeyLength = Vector3.Distance(soldier.position, storeTransform.position);
+            fracJourney = distCovered / journeyLength;
 
             soldier.localEulerAngles = new Vector3(storeTransform.rotation.eulerAngles.x, storeTransform.rotation.eulerAngles.y, storeTransform.rotation.eulerAngles.z);
             soldier.position = Vector3.Lerp(soldier.position, storeTransform.position, fracJourney);
