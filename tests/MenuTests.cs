@@ -27,7 +27,7 @@ public class MenuTests : PlayTest
         Assert.Equal("1200 points", menu.totalPoints.text);
         Assert.Equal(new[] { "M24E1" }, Rifles(menu));
         Assert.True(Vector3.Distance(menu.soldier.position, menu.mainTransform.position) < 0.1f);
-        // Back from the store the soldier glides from the store spot, not snaps.
+        // Back from the store, the soldier glides away from the store spot instead of snapping.
         menu.changePanel(2);
         Wait(5f);
         menu.changePanel(0);
