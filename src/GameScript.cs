@@ -34,7 +34,7 @@ public class GameScript : MonoBehaviour {
 	#region Main Method
 
 	void Awake(){
-		Screen.sleepTimeout = (int) SleepTimeout.NeverSleep;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		level = PlayerPrefs.GetInt("level",1);
 		levels = new GameObject[levelTransform.childCount];
 		int index =0;
@@ -64,24 +64,24 @@ public class GameScript : MonoBehaviour {
 
 		// Integer division selects the column, and level % 4 selects the mission type. For
 		// example, level 7 uses column 1 and row 2, and level 8 uses column 2 and row 3.
-		int temp = Mathf.FloorToInt((float)level / 4);
+		int column = Mathf.FloorToInt((float)level / 4);
 		if(level % 4 == 2){
 			killTotalEnemy = 1;
 			asc.PresetIndex = -1;
 			asc.RandomIndex = true;
 		}
 		else if(level % 4 == 1){
-			killTotalEnemy = gameDesc.gameFact[0,temp];
+			killTotalEnemy = gameDesc.gameFact[0,column];
 			asc.PresetIndex = -1;
 			asc.RandomIndex = true;
 		}
 		else if(level % 4 == 3){
-			killTotalEnemy = gameDesc.gameFact[2,temp];
+			killTotalEnemy = gameDesc.gameFact[2,column];
 			asc.PresetIndex = 1;
 			asc.RandomIndex = false;
 		}
 		else if(level % 4 == 0){
-			killTotalEnemy = gameDesc.gameFact[3,temp];
+			killTotalEnemy = gameDesc.gameFact[3,column];
 			asc.PresetIndex = -1;
 			asc.RandomIndex = true;
 		}
