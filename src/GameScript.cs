@@ -26,7 +26,7 @@ public class GameScript : MonoBehaviour {
 	public float playerStartHp = 100f;
 	public bool[] levelList;
 	private bool isBackClick;
-	private float pauseActive = 1f;
+	private float backClickDelay = 1f;
 	private GameObject img;
 	private Text _txt_mission;
 	public GameObject missionButton;
@@ -125,15 +125,15 @@ public class GameScript : MonoBehaviour {
 			  if (isBackClick) {
 				// For about one second after Escape, further presses are ignored so one press
 				// toggles pause only once.
-				if (pauseActive > 0)
-					pauseActive -= Time.deltaTime;
+				if (backClickDelay > 0)
+					backClickDelay -= Time.deltaTime;
 				  else {
 					  isBackClick = false;
-					  pauseActive = 1f;
+					  backClickDelay = 1f;
 				  }
 			  } else if (Input.GetKeyDown (KeyCode.Escape)) {
 				  isBackClick = true;
-				  pauseActive = 1f;
+				  backClickDelay = 1f;
 				  
 				  isPause = !isPause;
 					this.GetComponent<PanelControl> ().checkGamePanelControl ();

@@ -11,7 +11,7 @@ public class MenuScript : MonoBehaviour
     public Transform soldier;
     public int LoadingLevel;
     private string developerName = GameInit.developerName;
-    private float backSpaceButtonRate = 2.0f;
+    private float backClickDelay = 2.0f;
     private float exitTime = 5.0f;
     int min;
     int sec;
@@ -63,24 +63,24 @@ public class MenuScript : MonoBehaviour
 
         totalPoints.text = PlayerPrefs.GetInt("points", 0) + " points";
 
-        // Debounce: after one Escape, further presses are ignored until backSpaceButtonRate counts
+        // Debounce: after one Escape, further presses are ignored until backClickDelay counts
         // down from 1.0, about a second.
         if (isBackClick)
         {
-            if (backSpaceButtonRate > 0f)
+            if (backClickDelay > 0f)
             {
-                backSpaceButtonRate -= Time.deltaTime;
+                backClickDelay -= Time.deltaTime;
             }
             else
             {
                 isBackClick = false;
-                backSpaceButtonRate = 1.0f;
+                backClickDelay = 1.0f;
             }
         }
         else if (Input.GetKeyDown(KeyCode.Escape))
         {
             isBackClick = true;
-            backSpaceButtonRate = 1.0f;
+            backClickDelay = 1.0f;
 
             if (_menuState == menuState.levelMenu)
             {
