@@ -35,11 +35,11 @@ public class MenuScript : MonoBehaviour
         // The level that scene 1 opens, zero-based.
         LoadingLevel = PlayerPrefs.GetInt("level", 1) - 1;
        
-        killsoldierSniper();
+        hideSoldierSniper();
         startTime = Time.time;
     }
 
-    void killsoldierSniper()
+    void hideSoldierSniper()
     {
 
         foreach (GameObject sniper in soldierSniper)
@@ -103,7 +103,7 @@ public class MenuScript : MonoBehaviour
 
         // Hide every rifle model each frame so that exactly one, chosen below per state, ends up
         // visible. The chosen index must be within soldierSniper.
-        killsoldierSniper();
+        hideSoldierSniper();
 
         if (_menuState == menuState.mainMenu)
         {
@@ -119,11 +119,11 @@ public class MenuScript : MonoBehaviour
 
             // Lerp starts from the current position, so each frame covers a growing fraction of
             // what is left. The soldier eases in and stops once the fraction reaches 1.
-            Vector3 derece = Vector3.Lerp(soldier.position, mainTransform.position, fracJourney);
+            Vector3 newPosition = Vector3.Lerp(soldier.position, mainTransform.position, fracJourney);
 
-            if (!float.IsNaN(derece.x) && !float.IsNaN(derece.y) && !float.IsNaN(derece.z))
+            if (!float.IsNaN(newPosition.x) && !float.IsNaN(newPosition.y) && !float.IsNaN(newPosition.z))
             {
-                soldier.position = derece;
+                soldier.position = newPosition;
             }
 
             soldier.localEulerAngles = new Vector3(mainTransform.rotation.eulerAngles.x, mainTransform.rotation.eulerAngles.y, mainTransform.rotation.eulerAngles.z);
