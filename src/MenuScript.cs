@@ -233,8 +233,7 @@ public class MenuScript : MonoBehaviour
     /// </summary>
     public void changePanel(int m)
     {
-        int panel = m;
-        switch (panel)
+        switch (m)
         {
             case 0:
                 {
@@ -344,29 +343,29 @@ public class MenuScript : MonoBehaviour
     /// </summary>
     public string FormatTime()
     {
-        string extra = string.Empty;
+        string time = string.Empty;
 
 
         if (min < 10)
         {
-            extra = "0" + min.ToString() + ":";
+            time = "0" + min.ToString() + ":";
 
         }
         else
         {
-            extra = min.ToString() + ":";
+            time = min.ToString() + ":";
         }
 
         if (sec < 10)
         {
-            extra = extra + "0" + sec.ToString();
+            time = time + "0" + sec.ToString();
         }
         else
         {
-            extra += sec.ToString();
+            time += sec.ToString();
         }
 
-        return string.Empty + extra;
+        return time;
     }
 
     public void loadingLevelFunction()
