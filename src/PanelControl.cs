@@ -103,9 +103,9 @@ public class PanelControl : MonoBehaviour
 
             // Needs a Gun in the scene. oyunPanelleri[0] is always shown in play, [1] when not
             // zoomed, [2] when zoomed.
-            Gun cam = (Gun)GameObject.FindObjectOfType(typeof(Gun));
+            Gun gun = (Gun)GameObject.FindObjectOfType(typeof(Gun));
 
-            if (!cam.Zooming)
+            if (!gun.Zooming)
             {
                 oyunPanelleri[1].SetActive(true);
                 oyunPanelleri[0].SetActive(true);
