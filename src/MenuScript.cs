@@ -57,9 +57,9 @@ public class MenuScript : MonoBehaviour
         // Seconds since the last changePanel times speed. For example, 2 s at 0.3 gives 0.6.
         float distCovered = (Time.time - startTime) * speed;
 
-        // Every branch that moves the soldier recomputes this from the journey it has just measured
-        // to its own spot. A 0/0 = NaN there is filtered out in the main-menu branch.
-        float fracJourney = distCovered / journeyLength;
+        // Every branch that moves the soldier sets this from the journey it has just measured to its
+        // own spot. A 0/0 = NaN there is filtered out in the main-menu branch.
+        float fracJourney;
 
         totalPoints.text = PlayerPrefs.GetInt("points", 0) + " points";
 
